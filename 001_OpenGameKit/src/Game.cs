@@ -222,6 +222,7 @@ namespace OpenGameKit
         }
         private static void GmWnd_Resize(object sender, EventArgs e)
         {
+            GL.Viewport(0, 0, GmWnd.ClientSize.Width, GmWnd.ClientSize.Height);
             GL.MatrixMode(MatrixMode.Projection);
             GL.LoadIdentity();
             // Top and bottom are swapped so y grows downward, matching window and mouse

@@ -109,6 +109,7 @@ namespace OpenGameKit
 			Width = OpenGameKit.Graphics.GetImageWidth(file);
 			Height = OpenGameKit.Graphics.GetImageHeight(file);
 		}
+		public bool CheckCollision(Sprite s) { return CheckCollision(s, CollisionMode); }
 		public bool CheckCollision(Sprite s, CollisionType ct) {
 			if(ct==CollisionType.Rectangle) {
 				int S1MIN_X=(int)X, S2MIN_X=(int)s.X, S1MAX_X=(int)X+Width, S2MAX_X=(int)s.X+s.Width,

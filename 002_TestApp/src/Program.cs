@@ -51,7 +51,7 @@ namespace TestApp
 			// than frame count.
 			if (Game.GetKey() == Game.Key.Space)
 				MySprite.Y -= Game.DeltaTime;
-			if (Game.GetKey() == Game.Key.Apostrophe)
+			if (Game.GetKey() == Game.Key.Quote)
 				MySprite.Y += Game.DeltaTime;
 			if (Game.GetKey() == Game.Key.Left)
 				MySprite.X -= Game.DeltaTime;
