@@ -28,7 +28,7 @@ namespace OpenGameKit.Tests
             Game.OnEnd += onEnd;
             try
             {
-                Window.Run(64, 48, scene, n => false, n =>
+                Window.Render(scene, n =>
                 {
                     if (n == 1) hooks += "render ";
                     pixel = Window.Pixel(10, 10);
