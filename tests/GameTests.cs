@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Xunit;
 
 namespace OpenGameKit.Tests
@@ -26,13 +27,19 @@ namespace OpenGameKit.Tests
             Game.GameEventHandler onEnd = (s, e) => hooks += "end";
             Game.OnStart += onStart;
             Game.OnEnd += onEnd;
+            float longest = 0;
             try
             {
-                Window.Render(scene, n =>
+                Window.Run(64, 48, scene, n =>
+                {
+                    longest = Math.Max(longest, Game.DeltaTime);
+                    return false;
+                }, n =>
                 {
                     if (n == 1) hooks += "render ";
+                    if (n == 2) Thread.Sleep(200);
                     pixel = Window.Pixel(10, 10);
-                    return n == 3;
+                    return n == 4;
                 });
             }
             finally
@@ -43,6 +50,7 @@ namespace OpenGameKit.Tests
             Assert.Equal("start render end", hooks);
             Assert.Equal(new[] { 0, 0, 255 }, pixel);
             Assert.True(falling.Y >= 2);
+            Assert.True(longest > 5);
         }
 
         [Fact]
@@ -54,14 +62,17 @@ namespace OpenGameKit.Tests
             Window.Run(64, 48, scene, n =>
             {
                 if (n == 2) Window.Xdotool("keydown space");
-                if (seen == "" && Game.GetKey() == Game.Key.Space)
+                Game.Key key = Game.GetKey(), down = Game.GetKeyDown(), up = Game.GetKeyUp();
+                if (seen == "" && key == Game.Key.Space && down == Game.Key.Space) seen = "pressed ";
+                else if (seen == "pressed " && key == Game.Key.Space && down == Game.Key.None)
                 {
-                    seen = "held ";
+                    seen += "held ";
                     Window.Xdotool("keyup space");
                 }
-                if (seen == "held " && Game.GetKey() == Game.Key.None && Game.GetKeyUp() == Game.Key.Space && Game.GetKeyDown() == Game.Key.Space)
+                else if (seen == "pressed held " && key == Game.Key.None && up == Game.Key.Space) seen += "released ";
+                else if (seen == "pressed held released " && up == Game.Key.None)
                 {
-                    seen += "released ";
+                    seen += "once ";
                     Window.Xdotool("mousemove --window %1 20 10 click 1");
                     return false;
                 }
@@ -72,7 +83,7 @@ namespace OpenGameKit.Tests
                 else if (seen.Contains("click")) return true;
                 return false;
             }, n => false);
-            Assert.Equal("held released click 20,10 scene 110,5", seen);
+            Assert.Equal("pressed held released once click 20,10 scene 110,5", seen);
         }
     }
 }

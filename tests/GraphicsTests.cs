@@ -137,7 +137,7 @@ namespace OpenGameKit.Tests
                     near = new Sprite(green, 6, 6, 0, Color.White);
                     walker = new Sprite(green, 20, 20, 0, Color.White);
                     walker.Solid = false;
-                    walker.Speed = 2;
+                    walker.Speed = 0.5f;
                     walker.MoveTowards(60, 60);
                     walker.OnSpriteRender += (s, e) => walked++;
                     scene.AddSprite(top);
@@ -150,8 +150,8 @@ namespace OpenGameKit.Tests
             });
             Assert.Equal(Red, stack);
             Assert.Equal(4, walked);
-            Assert.Equal(24, walker.X);
-            Assert.Equal(24, walker.Y);
+            Assert.InRange(walker.X, 21, 30);
+            Assert.InRange(walker.Y, 21, 30);
             top.CollisionMode = Sprite.CollisionType.Circle;
             Assert.True(top.CheckCollision(under));
             Assert.False(top.CheckCollision(near));

@@ -11,12 +11,13 @@ namespace OpenGameKit.Tests
         {
             Scene scene = new Scene(64, 48);
             Game.CurrentScene = scene;
+            Game.DeltaTime = 1;
             Sprite mover = new Sprite(), wall = new Sprite(), ghost = new Sprite();
             mover.Move(3, 90);
             mover.Friction = 10;
             mover.Gravity = 2;
             ghost.Solid = false;
-            ghost.Gravity = 2;
+            ghost.Gravity = 0.5f;
             int hits = 0;
             mover.OnCollision += (s, e) => hits++;
             scene.AddSprite(mover);
@@ -27,7 +28,7 @@ namespace OpenGameKit.Tests
             Assert.Equal(0, mover.Direction);
             Assert.Equal(1, hits);
             Assert.Equal(0, mover.Y);
-            Assert.Equal(2, ghost.Y);
+            Assert.Equal(0.5f, ghost.Y);
         }
 
         [Fact]

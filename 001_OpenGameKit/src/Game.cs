@@ -20,10 +20,10 @@ namespace OpenGameKit
         public static Scene CurrentScene = null;
         internal static GameWindow GmWnd = null;
         /// <summary>
-        /// Whole milliseconds? No: UpdateTime is in seconds, so the int cast truncates to 0 at any
-        /// normal rate and the floor below keeps it at 1.
+        /// Time since the last update, counted in updates at the rate Run asks for, so it is about 1
+        /// at full speed and grows when frames take longer.
         /// </summary>
-        public static int DeltaTime = 1;
+        public static float DeltaTime = 1;
 
         #region Events
 
@@ -171,10 +171,12 @@ namespace OpenGameKit
         /// </summary>
         public static void RunScript(string file, object sender)
         {
+            JScriptEngine se = null;
+            StreamReader sr = null;
             try
             {
                 //create script engine
-                JScriptEngine se = new JScriptEngine();
+                se = new JScriptEngine();
 
                 //register all engine objects to the script
                 se.AddHostType("Game", typeof(OpenGameKit.Game));
@@ -189,11 +191,8 @@ namespace OpenGameKit
                 se.AddHostObject("Sender", sender);
 
                 //run script
-                StreamReader sr = new StreamReader(file);
-                // If Execute throws, the engine and reader are not disposed on that path.
+                sr = new StreamReader(file);
                 se.Execute(sr.ReadToEnd());
-                se.Dispose();
-                sr.Dispose();
             }
             catch(Exception)
             {
@@ -201,6 +200,11 @@ namespace OpenGameKit
                 // the original error is dropped.
                 Exception ex = new Exception("A error was throwen in a script file.");
                 throw ex;
+            }
+            finally
+            {
+                if (se != null) se.Dispose();
+                if (sr != null) sr.Dispose();
             }
         }
 
@@ -240,7 +244,7 @@ namespace OpenGameKit
             GL.LoadIdentity();
             GL.Ortho(0, CurrentScene.ViewWidth, CurrentScene.ViewHeight, 0, -1, 1);
             GL.Translate(-CurrentScene.ViewX, -CurrentScene.ViewY, 0);
-            DeltaTime = (int)GmWnd.UpdateTime;
+            DeltaTime = (float)(e.Time * GmWnd.TargetUpdateFrequency);
             // Keeps DeltaTime from being zero so games dividing by it or scaling by it never get a
             // frozen or faulting step.
             if (DeltaTime == 0) DeltaTime = 1;
@@ -249,10 +253,12 @@ namespace OpenGameKit
             OnUpdate(null, new GameEventArgs());
             CurrentScene.Update();
 
-            // Mouse edge flags are cleared only after both the hook and the scene have seen them,
-            // so a click is reported for exactly one update.
+            // Mouse and key edge flags are cleared only after both the hook and the scene have seen
+            // them, so a click or key press is reported for exactly one update.
             MouseKeyUp = MouseKey.None;
             MouseKeyDown = MouseKey.None;
+            KeyUp = Key.None;
+            KeyDown = Key.None;
         }
         private static void GmWnd_RenderFrame(object sender, FrameEventArgs e)
         {
@@ -289,8 +295,6 @@ namespace OpenGameKit
         /// </summary>
         private static void GmWnd_KeyDown(object sender, KeyboardKeyEventArgs e)
         {
-            // KeyDown is never reset to None in the shown code, so it keeps reporting the last key
-            // pressed rather than a one-tick edge.
             if (e.Key == InputKey.Q) { KeyDown = OpenGameKit.Game.Key.Q; KeyHeld = OpenGameKit.Game.Key.Q; }
             if (e.Key == InputKey.W) { KeyDown = OpenGameKit.Game.Key.W; KeyHeld = OpenGameKit.Game.Key.W; }
             if (e.Key == InputKey.E) { KeyDown = OpenGameKit.Game.Key.E; KeyHeld = OpenGameKit.Game.Key.E; }

@@ -81,8 +81,7 @@ namespace OpenGameKit
 					}
 				}
 			}
-			// The cast applies to Gravity alone, so a Gravity of 0.9 adds nothing.
-			if(Collide==false) { Y += (int)Gravity*Game.DeltaTime; }
+			if(Collide==false) { Y += Gravity*Game.DeltaTime; }
 			// Converts degrees to radians and negates them. A Direction of 90 gives -1.5708, so
 			// Render's sine term is -1 and Y decreases.
 			SpriteDirection = -Direction * 0.017453292f;
@@ -96,9 +95,8 @@ namespace OpenGameKit
 
 			OpenGameKit.Graphics.DrawImage(ImageFile, (int)Xoffset+0, (int)Yoffset+0, Width, Height, ImageAngle);
 
-			// Positions are truncated to whole pixels, so a step of 0.6 pixels leaves X unchanged.
-			this.X = (int)Xoffset;
-			this.Y = (int)Yoffset;
+			this.X = Xoffset;
+			this.Y = Yoffset;
 
 			OnSpriteRender(this, new GameEventArgs());
 			PreX = X;
