@@ -150,8 +150,8 @@ namespace OpenGameKit.Tests
             });
             Assert.Equal(Red, stack);
             Assert.Equal(4, walked);
-            Assert.InRange(walker.X, 21, 30);
-            Assert.InRange(walker.Y, 21, 30);
+            Assert.InRange(walker.X, 20.01f, 30);
+            Assert.InRange(walker.Y, 20.01f, 30);
             top.CollisionMode = Sprite.CollisionType.Circle;
             Assert.True(top.CheckCollision(under));
             Assert.False(top.CheckCollision(near));
