@@ -154,8 +154,7 @@ namespace OpenGameKit
             if (GmWnd != null) GmWnd.Run(60.0, 30.0);
             else
             {
-                Exception ex = new Exception("The run method was called but the window was never created.");
-                throw ex;
+                throw new Exception("The run method was called but the window was never created.");
             }
         }
         public static void Exit()
@@ -198,8 +197,7 @@ namespace OpenGameKit
             {
                 // Any failure, including a missing file, is rethrown as this generic exception and
                 // the original error is dropped.
-                Exception ex = new Exception("A error was throwen in a script file.");
-                throw ex;
+                throw new Exception("A error was throwen in a script file.");
             }
             finally
             {

@@ -93,7 +93,7 @@ namespace OpenGameKit
 			Xoffset += (float)Math.Cos(SpriteDirection) * Speed * Game.DeltaTime;
 			Yoffset += (float)Math.Sin(SpriteDirection) * Speed * Game.DeltaTime;
 
-			OpenGameKit.Graphics.DrawImage(ImageFile, (int)Xoffset+0, (int)Yoffset+0, Width, Height, ImageAngle);
+			OpenGameKit.Graphics.DrawImage(ImageFile, (int)Xoffset, (int)Yoffset, Width, Height, ImageAngle);
 
 			this.X = Xoffset;
 			this.Y = Yoffset;
