@@ -8,7 +8,7 @@ namespace OpenGameKit
 {
     public class Sprite
     {
-		private int ImageFile;
+		private int Image;
 		private int _Width;
 		private int _Height;
 		public int Width{ get{ return _Width; } private set{ _Width=value; } }
@@ -93,7 +93,7 @@ namespace OpenGameKit
 			Xoffset += (float)Math.Cos(SpriteDirection) * Speed * Game.DeltaTime;
 			Yoffset += (float)Math.Sin(SpriteDirection) * Speed * Game.DeltaTime;
 
-			OpenGameKit.Graphics.DrawImage(ImageFile, (int)Xoffset, (int)Yoffset, Width, Height, ImageAngle);
+			OpenGameKit.Graphics.DrawImage(Image, (int)Xoffset, (int)Yoffset, Width, Height, ImageAngle);
 
 			this.X = Xoffset;
 			this.Y = Yoffset;
@@ -103,7 +103,7 @@ namespace OpenGameKit
 			PreY = Y;
 		}
 		public void SetImage(string file, Color transparent) {
-			ImageFile = OpenGameKit.Graphics.LoadImage(file, transparent);
+			Image = OpenGameKit.Graphics.LoadImage(file, transparent);
 			Width = OpenGameKit.Graphics.GetImageWidth(file);
 			Height = OpenGameKit.Graphics.GetImageHeight(file);
 		}
@@ -138,10 +138,10 @@ namespace OpenGameKit
 			Direction = -(int)GameMath.LookAt(X, Y, x, y);
 		}
 		public void DisposeImage() {
-			OpenGameKit.Graphics.DisposeImage(ImageFile);
+			OpenGameKit.Graphics.DisposeImage(Image);
 		}
 		public void Dispose() {
-			OpenGameKit.Graphics.DisposeImage(ImageFile);
+			OpenGameKit.Graphics.DisposeImage(Image);
 			GC.SuppressFinalize(this);
 		}
 
